@@ -1,0 +1,10 @@
+public class UniversDefinition :
+    PropertiesContainer
+{
+    public string m_Name;
+    public int m_ID;
+
+    public UniversDefinition()
+    {
+    }
+}

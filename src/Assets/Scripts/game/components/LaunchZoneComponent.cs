@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class LaunchZoneComponent : MonoBehaviour {
+
+	public GameManager 	m_GameManager;
+	public GameObject 	m_TopMaxGameobject;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (m_GameManager.GetGameState () == 3 || m_GameManager.GetGameState () == 17) 
+		{
+			Vector3 worldPos = Vector3.zero; 
+			
+			for( int i = 0; i < Input.touchCount; i++ )
+			{
+				if(Input.GetTouch(i).phase == TouchPhase.Ended )
+				{
+					worldPos = Input.GetTouch(i).position;
+					Vector3 mWorldPoint = Camera.main.ScreenToWorldPoint(worldPos);
+					Collider2D[] overlaps  = Physics2D.OverlapPointAll(mWorldPoint);
+								foreach(Collider2D coll in overlaps)
+								{
+									//CHECK TOUCH COLOR COLLIDER
+									if(m_GameManager.m_BallComponent.m_ChangeColorCollider == coll)
+									{
+										m_GameManager.Touch();
+										break;
+									}
+
+									if(this.GetComponent<Collider2D>() == coll && m_GameManager.m_BlocManager.IsBlocCollidBall()==false)
+									{
+										if(mWorldPoint.y <m_TopMaxGameobject.transform.position.y)
+										{									
+											Vector3 vec = mWorldPoint-m_GameManager.m_BallComponent.gameObject.transform.position;
+											vec.z = 0;
+											m_GameManager.LaunchBall(vec);										
+
+											}
+									}
+								}
+
+
+
+				}
+			}
+		}
+	}
+
+	private bool IsTouchingBall(Vector3 worldPosition) {
+		BoxCollider b = m_GameManager.m_BallComponent.gameObject.GetComponent<BoxCollider>();
+		Vector3 p = worldPosition;
+		p.z = b.center.z;
+		return b.bounds.Contains(p);
+	}
+}
