@@ -27,3 +27,79 @@ namespace ChartboostSDK
     	Respect						= 2
     };
 }
+
+internal class AdsManager : Singleton<AdsManager>
+{
+    private bool m_IsInit = false;
+    private UnityEngine.Events.UnityAction m_OnDone;
+    private UnityEngine.Events.UnityAction m_OnError;
+
+    public AdsManager()
+    {
+    }
+
+    public void Init()
+    {
+        if (m_IsInit)
+        {
+            return;
+        }
+
+        Chartboost.didCompleteRewardedVideo += OnAdDone;
+        Chartboost.didFailToLoadRewardedVideo += OnAdError;
+        Chartboost.didDismissInterstitial += OnAdDone;
+        Chartboost.didFailToLoadInterstitial += OnAdError;
+        m_IsInit = true;
+    }
+
+    public void ShowIntertitial(UnityEngine.Events.UnityAction onDone, UnityEngine.Events.UnityAction onError, CBLocation location)
+    {
+        SetCallbacks(onDone, onError);
+        Chartboost.showInterstitial(location);
+    }
+
+    public void ShowAd(UnityEngine.Events.UnityAction onDone, UnityEngine.Events.UnityAction onError, CBLocation location)
+    {
+        SetCallbacks(onDone, onError);
+        Chartboost.showRewardedVideo(location);
+    }
+
+    public void ShowAd(UnityEngine.Events.UnityAction onDone, UnityEngine.Events.UnityAction onError, string placementName)
+    {
+        ShowAd(onDone, onError, new CBLocation(placementName));
+    }
+
+    public void DestroyBanner()
+    {
+        // No banner is ever shown: Chartboost only has interstitials and rewarded videos.
+    }
+
+    private void SetCallbacks(UnityEngine.Events.UnityAction onDone, UnityEngine.Events.UnityAction onError)
+    {
+        Init();
+        m_OnDone = onDone;
+        m_OnError = onError;
+    }
+
+    private void OnAdDone(CBLocation location)
+    {
+        UnityEngine.Events.UnityAction callback = m_OnDone;
+        m_OnDone = null;
+        m_OnError = null;
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    private void OnAdError(CBLocation location)
+    {
+        UnityEngine.Events.UnityAction callback = m_OnError;
+        m_OnDone = null;
+        m_OnError = null;
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+}

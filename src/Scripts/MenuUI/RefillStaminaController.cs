@@ -48,12 +48,12 @@ public class RefillStaminaController : MonoBehaviour
 	{
 		m_State = State.Idle;
 		m_IsExiting = false;
-		PlayerControls.control.tapjoyMb.onTapPointSpent += m_GameManager.m_HudManager.m_TapJoy.Show;
+		if (m_GameManager) PlayerControls.control.tapjoyMb.onTapPointSpent += m_GameManager.m_HudManager.m_TapJoy.Show;
 	}
 	
 	void OnDisable()
 	{
-		PlayerControls.control.tapjoyMb.onTapPointSpent -= m_GameManager.m_HudManager.m_TapJoy.Show;
+		if (m_GameManager) PlayerControls.control.tapjoyMb.onTapPointSpent -= m_GameManager.m_HudManager.m_TapJoy.Show;
 	}
 
 	public void Start()
@@ -229,6 +229,6 @@ public class RefillStaminaController : MonoBehaviour
 
     public void OnShowOfferFailed()
     {
-        m_GameManager.m_HudManager.ShowMessageBoxUI(true, LangComponent.control.GetString("MSG_ERROR_TJ"));
+        if (m_GameManager) m_GameManager.m_HudManager.ShowMessageBoxUI(true, LangComponent.control.GetString("MSG_ERROR_TJ"));
     }
 }

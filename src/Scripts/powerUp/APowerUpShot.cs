@@ -21,7 +21,7 @@ public abstract class APowerUpShot : MonoBehaviour
 
     protected virtual void Update()
     {
-		if (m_PowerUpManager.m_GameManager.GetGameState() == GameManager.GameState.InGame || m_PowerUpManager.m_GameManager.GetGameState() == GameManager.GameState.Powerup)
+		if (m_PowerUpManager.m_GameManager.GetGameState() == GameManager.GameStates.Playing || m_PowerUpManager.m_GameManager.GetGameState() == GameManager.GameStates.Sticky)
 		{
 			transform.Translate (Vector3.up * Time.deltaTime * m_Speed);
 			CheckCollision ();

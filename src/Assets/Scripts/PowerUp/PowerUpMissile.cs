@@ -54,7 +54,7 @@ class powerUpMissile : PowerUpBase
 		}
 
 		// Update
-		if (m_GameManager.GetGameState() == E_BALL_STATE.Attach)
+		if (m_GameManager.GetGameState() == GameManager.GameStates.Sticky)
 		{
 			m_Time += deltaTime;
 			if (m_Time > m_TimeDeltaSpawn)

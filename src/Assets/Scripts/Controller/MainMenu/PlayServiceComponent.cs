@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayServiceComponent : MonoBehaviour
+{
+    public void OnInit()
+    {
+        Prime31.PlayGameServices.authenticate();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum EMaterialType
+{
+	Normal,
+	Energy,
+	Fire,
+	Ice
+};

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum WizardAnim_e
+{
+	idle,
+	largeBeamStart,
+	largeBeamEnd,
+	largeBeamIdle
+};
