@@ -119,13 +119,12 @@ public static class Game
 
 	static void DescribeMenu(StringBuilder text)
 	{
-		SaveGame save = PlayerControls.control.GetSaveGame();
 		StaminaManager stamina = PlayerControls.control.GetStamina();
 		LevelFrameComponent frame = MenuScene.s_Worlds.m_Worlds[MenuScene.s_Worlds.m_CurrentWorld];
-		text.AppendLine(string.Format("scene menu | world {0}/4 \"{1}\" {2}| xp {3} | stamina {4}/{5} ({6}) | music {7}, sfx {8}",
+		text.AppendLine(string.Format("scene menu | world {0}/4 \"{1}\" {2}| xp {3} | stamina {4}/{5} ({6}) | {7}",
 			frame.m_WorldId + 1, frame.m_WorldTitle.text, frame.m_TextSubtitle.text == "" ? "" : "\"" + frame.m_TextSubtitle.text + "\" ",
 			MenuScene.s_Hud.m_Xp.text, stamina.Count, StaminaManager.MAX, GetText(MenuScene.s_Stamina, "m_Time"),
-			save.m_MusicThemeEnable ? "on" : "off", save.m_SfxEnable ? "on" : "off"));
+			Sound()));
 		text.Append("levels:");
 		foreach (ButtonLevelWorldComponent level in frame.GetComponentsInChildren<ButtonLevelWorldComponent>())
 		{
@@ -158,7 +157,13 @@ public static class Game
 			state, hud.m_hud_text_points.text, hud.m_hud_text_xp.text, hud.m_LifesUI.Count(l => l.activeSelf), manager.m_BlocManager.GetBlockCount(),
 			manager.m_BallComponent.GetMaterialType(), Format(manager.m_BallComponent.transform.position),
 			manager.m_PaddleComponent.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture)));
-		text.AppendLine("power-ups on: " + string.Join(" ", powerUps) + " | falling: " + string.Join(" ", falling));
+		text.AppendLine("power-ups on: " + string.Join(" ", powerUps) + " | falling: " + string.Join(" ", falling) + " | " + Sound());
+	}
+
+	static string Sound()
+	{
+		SaveGame save = PlayerControls.control.GetSaveGame();
+		return "music " + (save.m_MusicThemeEnable ? "on" : "off") + ", sfx " + (save.m_SfxEnable ? "on" : "off");
 	}
 
 	static string Format(Vector3 v)

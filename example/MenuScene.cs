@@ -152,7 +152,7 @@ public static class MenuScene
 		refill.m_TimeText = Text("Label", refill.m_TimeObject);
 		refill.m_TimeValue = Text("Value", refill.m_TimeObject);
 		refill.m_PriceText = Text("Price", refillGo);
-		refill.m_FillingCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		refill.m_FillingCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.8f, 1), new Keyframe(1, 1));
 		refill.m_Staminas = new StaminaHeart[StaminaManager.MAX];
 		for (int i = 0; i < StaminaManager.MAX; i++)
 		{
