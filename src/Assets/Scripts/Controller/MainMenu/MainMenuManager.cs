@@ -284,6 +284,7 @@ public class MainMenuManager : MonoBehaviour
     
     public void OnOptions()
     {
+        m_OptionMenuController.Show(true);
         m_mainMenuHudController.ShowOptions(true);
     }
     

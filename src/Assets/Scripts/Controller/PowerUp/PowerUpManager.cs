@@ -389,7 +389,7 @@ public class PowerUpManager: MonoBehaviour
     public void OnSpawn(EPowerUpType powerUpType, bool isInifinite = false)
     {
 		PowerUpBase powerUpSelected = GetPowerUpByType(powerUpType);
-        powerUpSelected.m_IsInfinite = isInifinite;
+        powerUpSelected.m_IsInfinite |= isInifinite;
         
         if (isInifinite)
         {
