@@ -17,7 +17,6 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<Invocation> s_Invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> s_PendingDestroys = new List<KeyValuePair<Object, double>>();
-        static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
         static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Type[] s_NoArgs = new Type[0];
         static readonly Type[] s_BoolArg = { typeof(bool) };
@@ -33,7 +32,7 @@ namespace UnityEngine
             public double due;
         }
 
-        public static float frameTime { get; set; } = 1f / 60f;
+        const float frameTime = 1f / 60f;
         public static string currentScene { get; private set; }
 
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
@@ -66,10 +65,9 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            float dt = frameTime * Math.Max(0f, Time.timeScale);
+            float dt = frameTime;
             Time.s_FrameCount++;
             Time.s_Time += dt;
-            Time.s_Realtime += frameTime;
             Time.s_DeltaTime = dt;
             s_Touches = s_NextTouches;
             s_NextTouches = new Touch[0];
@@ -95,7 +93,6 @@ namespace UnityEngine
             s_Touches = new Touch[0];
         }
 
-        // Counts frames of frameTime (unscaled), so a timeScale of 0 cannot make it loop forever.
         public static void Run(float seconds)
         {
             int frames = (int)Math.Ceiling(seconds / frameTime - 1e-4);
@@ -124,18 +121,14 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroys.Clear();
-            s_PendingOps.Clear();
             s_PendingScene = null;
             s_Touches = new Touch[0];
             s_NextTouches = new Touch[0];
             s_FixedAccumulator = 0;
             currentScene = null;
-            frameTime = 1f / 60f;
             Time.s_Time = 0;
-            Time.s_Realtime = 0;
             Time.s_DeltaTime = 0f;
             Time.s_FrameCount = 0;
-            Time.timeScale = 1f;
             Time.fixedDeltaTime = 0.02f;
             Application.isQuitRequested = false;
             Application.lastOpenedUrl = null;
@@ -332,25 +325,14 @@ namespace UnityEngine
                     continue;
                 }
                 co.m_ResumeFrame = Time.s_FrameCount + 1;
-                co.m_ResumeTime = 0;
                 co.m_EndOfFrame = false;
-                co.m_WaitFor = null;
                 if (y is WaitForEndOfFrame)
                 {
                     co.m_EndOfFrame = true;
                     co.m_ResumeFrame = s_InEndOfFrame ? Time.s_FrameCount + 1 : Time.s_FrameCount;
                 }
-                else if (y is WaitForSeconds ws) co.m_ResumeTime = Time.s_Time + ws.m_Seconds;
-                else if (y is Coroutine || y is AsyncOperation) co.m_WaitFor = (YieldInstruction)y;
                 return;
             }
-        }
-
-        static bool Waiting(YieldInstruction w)
-        {
-            if (w is Coroutine c) return !c.m_Done;
-            if (w is AsyncOperation op) return !op.isDone;
-            return false;
         }
 
         static void RunCoroutines(bool endOfFrame)
@@ -364,7 +346,6 @@ namespace UnityEngine
                     continue;
                 }
                 if (co.m_EndOfFrame != endOfFrame || co.m_ResumeFrame > Time.s_FrameCount) continue;
-                if (co.m_ResumeTime > Time.s_Time + 1e-9 || Waiting(co.m_WaitFor)) continue;
                 Step(co);
             }
             s_Coroutines.RemoveAll(c => c.m_Done);
@@ -473,9 +454,7 @@ namespace UnityEngine
         internal static AsyncOperation RequestScene(string name)
         {
             s_PendingScene = name;
-            AsyncOperation op = new AsyncOperation();
-            s_PendingOps.Add(op);
-            return op;
+            return new AsyncOperation();
         }
 
         static void ProcessSceneLoad()
@@ -491,37 +470,25 @@ namespace UnityEngine
             {
                 Debug.LogError(e.GetType().Name + ": " + e.Message + " (loading scene '" + name + "')");
             }
-            foreach (AsyncOperation op in s_PendingOps) op.isDone = true;
-            s_PendingOps.Clear();
         }
     }
 
     public static class Time
     {
-        internal static double s_Time, s_Realtime;
+        internal static double s_Time;
         internal static float s_DeltaTime;
         internal static int s_FrameCount;
         internal static bool s_InFixedUpdate;
-        static float s_TimeScale = 1f;
 
         public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get { return s_InFixedUpdate ? fixedDeltaTime : s_DeltaTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0f, value); } }
-        public static int frameCount { get { return s_FrameCount; } }
-        public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public Touch(int fingerId, Vector2 position, TouchPhase phase)
-        {
-            this.fingerId = fingerId; this.position = position; this.phase = phase;
-        }
-
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -543,20 +510,12 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done, m_EndOfFrame;
         internal int m_ResumeFrame;
-        internal double m_ResumeTime;
-        internal YieldInstruction m_WaitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -565,8 +524,5 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-    }
+    public class AsyncOperation : YieldInstruction { }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic { get { return true; } }
         public float orthographicSize { get; set; } = 4.8f;
 
         float HalfWidth { get { return orthographicSize * Screen.width / (float)Screen.height; } }
@@ -44,12 +43,6 @@ namespace UnityEngine
         {
             return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 v = WorldToViewportPoint(w);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
     }
 
     public enum SystemLanguage
@@ -63,7 +56,6 @@ namespace UnityEngine
     {
         public static bool isQuitRequested { get; internal set; }
         public static string lastOpenedUrl { get; internal set; }
-        public static bool isEditor { get { return false; } }
         public static SystemLanguage systemLanguage { get; set; } = DefaultLanguage();
         public static NetworkReachability internetReachability { get; set; } = DefaultReachability();
 
@@ -85,9 +77,6 @@ namespace UnityEngine
 
         [Obsolete("Use SceneManager.LoadSceneAsync")]
         public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.RequestScene(levelName); }
-
-        [Obsolete("Use SceneManager.LoadScene")]
-        public static void LoadLevel(string levelName) { Engine.RequestScene(levelName); }
 
         public static void Quit()
         {
@@ -182,8 +171,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool isPlaying { get; private set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public AudioClip lastPlayedClip { get; private set; }
 
         public void Play()
@@ -214,7 +201,6 @@ namespace UnityEngine
         }
 
         public void Pause() { isPaused = true; }
-        public void Clear() { }
     }
 
     public class Renderer : Component
@@ -233,60 +219,27 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
-    public class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
-    public class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
-
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
-    public class RequireComponent : Attribute
-    {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RangeAttribute(float min, float max) { }
     }
 }
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        UnityAction m_Calls;
-        public void AddListener(UnityAction call) { m_Calls += call; }
-        public void RemoveListener(UnityAction call) { m_Calls -= call; }
-        public void Invoke() { if (m_Calls != null) m_Calls(); }
-    }
-
-    public class UnityEvent<T0>
-    {
-        UnityAction<T0> m_Calls;
-        public void AddListener(UnityAction<T0> call) { m_Calls += call; }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls -= call; }
-        public void Invoke(T0 arg0) { if (m_Calls != null) m_Calls(arg0); }
-    }
 }
 
 namespace UnityEngine.UI
