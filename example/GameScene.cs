@@ -111,6 +111,7 @@ public static class GameScene
 		Add<tk2dSprite>(powerUpIcon);
 		hud.m_PowerUp = Add<tk2dSpriteAnimator>(powerUpIcon);
 		Button("Pause", hudGo, manager, "OnPause");
+		Button("QuitGame", hudGo, manager, "OnQuitGame");
 		hud.m_LifesUI = new GameObject[5];
 		for (int i = 0; i < hud.m_LifesUI.Length; i++)
 		{

@@ -1,5 +1,6 @@
 // The start: plays Magic Breaker from standard input, one command a line (see README).
 using System;
+using UnityEngine;
 
 public static class Program
 {
@@ -11,7 +12,7 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			Console.WriteLine("> " + line);
-			if (!Game.Run(line))
+			if (!Game.Run(line) || Application.isQuitRequested)
 			{
 				break;
 			}
