@@ -152,28 +152,13 @@ public static class GameScene
 		hud.m_GameWinUI = GameOverBox<GameWinController>("Win", hudGo, manager, manager);
 		hud.m_GameWinUI.m_BodyText = Text("Body", hud.m_GameWinUI.gameObject);
 
-		GameObject restartGo = hud.m_MessageBoxRestartUI = Child("RestartBox", hudGo);
-		MessageBoxRestartController restart = Add<MessageBoxRestartController>(restartGo);
+		MessageBoxRestartController restart = YesNoBox<MessageBoxRestartController>("Restart", hudGo);
 		restart.m_GameManager = manager;
-		restart.m_BodyText = Text("Message", restartGo);
-		restart.m_ButtonYesText = Text("YesLabel", restartGo);
-		restart.m_ButtonNoText = Text("NoLabel", restartGo);
-		restart.m_ButtonYes2Text = Text("YesLabel2", restartGo);
-		restart.m_ButtonNo2Text = Text("NoLabel2", restartGo);
-		Button("RestartYes", restartGo, restart, "OnYes");
-		Button("RestartNo", restartGo, restart, "OnNo");
-
-		GameObject quitGo = hud.m_MessageBoxQuittertUI = Child("QuitBox", hudGo);
-		MessageBoxQuitteController quit = Add<MessageBoxQuitteController>(quitGo);
+		hud.m_MessageBoxRestartUI = restart.gameObject;
+		MessageBoxQuitteController quit = YesNoBox<MessageBoxQuitteController>("Quit", hudGo);
 		quit.m_GameManager = manager;
 		quit.m_SoundManager = sound;
-		quit.m_BodyText = Text("Message", quitGo);
-		quit.m_ButtonYesText = Text("YesLabel", quitGo);
-		quit.m_ButtonNoText = Text("NoLabel", quitGo);
-		quit.m_ButtonYes2Text = Text("YesLabel2", quitGo);
-		quit.m_ButtonNo2Text = Text("NoLabel2", quitGo);
-		Button("QuitYes", quitGo, quit, "OnYes");
-		Button("QuitNo", quitGo, quit, "OnNo");
+		hud.m_MessageBoxQuittertUI = quit.gameObject;
 
 		GameObject objectivesGo = Child("ObjectivesBox", hudGo);
 		ObjectivesBoxController objectives = hud.m_ObjectivesBoxUI = Add<ObjectivesBoxController>(objectivesGo);
@@ -232,7 +217,7 @@ public static class GameScene
 		tapjoy.contentLabel = Text("Message", tapjoyGo);
 		Button("Dismiss", tapjoyGo, tapjoy, "OnDismiss");
 
-		s_Boxes = new GameObject[] { objectivesGo, tutoGo, askGo, getGo, messageGo, pauseGo, restartGo, quitGo,
+		s_Boxes = new GameObject[] { objectivesGo, tutoGo, askGo, getGo, messageGo, pauseGo, restart.gameObject, quit.gameObject,
 			hud.m_GameOverUI.gameObject, hud.m_GameWinUI.gameObject, payGo, refill.gameObject, tapjoyGo };
 
 		Activate(askGo, getGo, messageGo, refill.gameObject, tapjoyGo);
@@ -259,6 +244,21 @@ public static class GameScene
 		box.m_ButtonPay2Unlock = Button(name + "Pay", go, box, "OnPay2Unlock");
 		Button(name + "Restart", go, box, "OnRestart");
 		Button(name + "Menu", go, box, "OnLevelMenu");
+		return box;
+	}
+
+	// The restart and quit confirmations: the same texts and buttons, on two classes.
+	static T YesNoBox<T>(string name, GameObject parent) where T : MonoBehaviour
+	{
+		GameObject go = Child(name + "Box", parent);
+		T box = Add<T>(go);
+		Set(box, "m_BodyText", Text("Message", go));
+		Set(box, "m_ButtonYesText", Text("YesLabel", go));
+		Set(box, "m_ButtonNoText", Text("NoLabel", go));
+		Set(box, "m_ButtonYes2Text", Text("YesLabel2", go));
+		Set(box, "m_ButtonNo2Text", Text("NoLabel2", go));
+		Button(name + "Yes", go, box, "OnYes");
+		Button(name + "No", go, box, "OnNo");
 		return box;
 	}
 
