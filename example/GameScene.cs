@@ -135,7 +135,7 @@ public static class GameScene
 			stars.m_Tweens[i].tween.m_From = new Vector3(0, -0.5f, 0);
 			stars.m_Tweens[i].tween.m_To = Vector3.zero;
 			stars.m_Tweens[i].tween.m_Duration = 0.4f;
-			stars.m_Tweens[i].scale.m_OnFinished = () => stars.OnTweenFinished(index);
+			stars.m_Tweens[i].scale.m_OnFinished.AddListener(() => stars.OnTweenFinished(index));
 		}
 
 		GameObject pauseGo = Child("PauseBox", hudGo);
@@ -238,7 +238,7 @@ public static class GameScene
 		{
 			int index = i;
 			box.m_Stars[i] = Scale(Child("Star" + (i + 1), go), 0.4f);
-			box.m_Stars[i].m_OnFinished = () => box.OnTweenStarFinished(index);
+			box.m_Stars[i].m_OnFinished.AddListener(() => box.OnTweenStarFinished(index));
 		}
 		box.m_ButtonNext = nextTarget ? Button(name + "Next", go, nextTarget, "OnLoadNextLevel") : Button(name + "Next", go, box, "OnNextLevel");
 		box.m_ButtonPay2Unlock = Button(name + "Pay", go, box, "OnPay2Unlock");

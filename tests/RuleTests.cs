@@ -115,6 +115,29 @@ public class RuleTests : Play
 		Run("tap 320 40");
 		Follow(6, () => Blocs.GetBlockCount() == 1);
 		Assert.Equal(50, Points);
+
+		// A tap after the finger left the paddle, and a tap while another finger holds the paddle.
+		Run("drag 420 90", "tap 320 40");
+		Assert.Equal(Ice, ball.GetMaterialType());
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+		{
+			Engine.SetTouches(new Touch { position = new Vector2(420, 300), phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = new Vector2(320, 40), phase = phase });
+			Engine.Frame();
+		}
+		Run("wait 0.1");
+		Assert.Equal(Energy, ball.GetMaterialType());
+	}
+
+	[Fact]
+	public void LaserHitsTheNearestBlocInItsWay()
+	{
+		ToPlaying();
+		BlocComponent far = Bloc(Normal, false, 2, 2), near = Bloc(Normal, false, 0, 2);
+		Run("drag 520 300");
+		Manager.m_PowerUpManager.OnSpawn(Laser);
+		Run("wait 0.3");
+		Assert.False(near);
+		Assert.True(far);
 	}
 
 	[Fact]
@@ -323,7 +346,7 @@ public class RuleTests : Play
 	public void PropertiesKeepTheirType()
 	{
 		CultureInfo before = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			PropertiesContainer properties = new PropertiesContainer();

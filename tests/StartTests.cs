@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Area730.Notifications;
 using UnityEngine;
 using Xunit;
@@ -273,6 +274,8 @@ public class StartTests : Play
 		Assert.Contains("box QuitBox: \"Quit the level?\"", Screen);
 		Run("click QuitYes");
 		Assert.Equal("menu", Engine.currentScene);
+		Delegate spent = (Delegate)typeof(TapjoyMagicBreaker).GetField("onTapPointSpent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TapjoyMagicBreaker.Instance);
+		Assert.All(spent.GetInvocationList(), call => Assert.True((MessageBoxTapjoy)call.Target));
 		NoErrors();
 	}
 

@@ -240,6 +240,16 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+
+    // A serialized callback list, as the scenes wire it: its listeners are called in turn.
+    [Serializable]
+    public class UnityEvent
+    {
+        readonly List<UnityAction> m_Calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { m_Calls.Add(call); }
+        public void Invoke() { foreach (UnityAction call in m_Calls.ToArray()) call(); }
+    }
 }
 
 namespace UnityEngine.UI

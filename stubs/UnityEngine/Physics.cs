@@ -72,14 +72,15 @@ namespace UnityEngine
                     if (box is not null && box.enabled && Sweep(ray, radius, maxDistance, box, out hit)) hits.Add(hit);
                 }
             }
-            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-            return hits.ToArray();
+            return hits.ToArray();   // in the scene's order: as in Unity, not sorted by distance
         }
 
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance)
         {
             RaycastHit[] hits = SphereCastAll(ray, radius, maxDistance);
-            hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+            hitInfo = default(RaycastHit);
+            foreach (RaycastHit hit in hits)
+                if (hitInfo.collider is null || hit.distance < hitInfo.distance) hitInfo = hit;
             return hits.Length > 0;
         }
 

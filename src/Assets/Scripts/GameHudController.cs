@@ -128,7 +128,7 @@ public class GameHudController : AHudController
 
     internal void AddMedal()
     {
-        if (!LeanTween.isTweening(m_hud_text_xp.gameObject))
+        if (!LeanTween.isTweening(m_MedalUI.gameObject))
         {
             LeanTween.scale(m_MedalUI.gameObject, new Vector3(1.5f, 1.5f, 1), 0.1f).setEase(LeanTweenType.easeInSine).setOnComplete(this.ReOrderAnimComplete);
         }

@@ -23,7 +23,7 @@ public class MainMenuHudController : AHudController
         m_WatchToGain.text = m_menuManager.m_LevelDataLoaderComponent.m_VideoGainOnXp.ToString();
     }
 
-	private void Destroy()
+	private void OnDestroy()
 	{
 		PlayerControls.control.tapjoyMb.onTapPointSpent -= new TapjoyMagicBreaker.IntCallback(m_TapJoy.Show);
 	}

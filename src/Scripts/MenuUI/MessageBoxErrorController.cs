@@ -27,5 +27,6 @@ public class MessageBoxErrorController : MonoBehaviour
 		m_ButtonOkDown.font = LangComponent.control.m_FontText;
 		
 		m_ButtonOkDown.text = LangComponent.control.GetString("MSG_OK");
+		m_ButtonOkUp.text = LangComponent.control.GetString("MSG_OK");
 	}
 }

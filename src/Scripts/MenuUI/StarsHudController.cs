@@ -29,11 +29,11 @@ public class StarsHudController : MonoBehaviour
 		get { return m_Count; }
 		set
 		{
-			if (value == m_Count + 1)
+			for (int a = m_Count ; a < value ; a++)
 			{
-				PlayerControls.ActiveGO(m_Tweens[m_Count].scale.gameObject, true);
-				m_Tweens[m_Count].scale.Play (true);
-				m_Tweens[m_Count].tween.Play (true);
+				PlayerControls.ActiveGO(m_Tweens[a].scale.gameObject, true);
+				m_Tweens[a].scale.Play (true);
+				m_Tweens[a].tween.Play (true);
 			}
 			m_Count = value;
 		}

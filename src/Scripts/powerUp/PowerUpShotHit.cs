@@ -7,16 +7,19 @@ internal static class PowerUpShotHit
 	internal static BlocComponent FindBloc(Vector3 from, float radius, float distance, out Vector3 point)
 	{
 		point = from;
+		BlocComponent nearest = null;
+		float nearestDistance = float.MaxValue;
 		foreach (RaycastHit hit in Physics.SphereCastAll(new Ray(from, Vector3.up), radius, distance))
 		{
 			BlocComponent bloc = hit.collider.gameObject.GetComponent<BlocComponent>();
-			if (bloc != null)
+			if (bloc != null && hit.distance < nearestDistance)
 			{
 				point = hit.point;
-				return bloc;
+				nearest = bloc;
+				nearestDistance = hit.distance;
 			}
 		}
-		return null;
+		return nearest;
 	}
 
 	// As BallComponent.BallHitBloc, whatever the bloc's colour; its power-up drops when it breaks.

@@ -12,7 +12,7 @@ using UnityEngine.Events;
 public abstract class ATweener : MonoBehaviour
 {
     public float            m_Duration      = 0.3f;
-    public UnityAction      m_OnFinished;
+    public UnityEvent       m_OnFinished    = new UnityEvent();
 
     private float       m_Factor;
     private bool        m_Forward       = true;
@@ -75,10 +75,7 @@ public abstract class ATweener : MonoBehaviour
         UnityAction onFinishedOnce = m_OnFinishedOnce;
         m_OnFinishedOnce = null;
 
-        if (m_OnFinished != null)
-        {
-            m_OnFinished();
-        }
+        m_OnFinished.Invoke();
         if (onFinishedOnce != null)
         {
             onFinishedOnce();

@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 public class PropertiesContainer
 {
@@ -62,7 +63,7 @@ public class PropertiesContainer
                     {
                         m_Properties.Add(new KeyValuePair<string, object>(
                             element.Attribute("key").Value,
-                            (float)double.Parse(element.Attribute("value").Value)));
+                            (float)double.Parse(element.Attribute("value").Value, CultureInfo.InvariantCulture)));
                     }
                     break;
 

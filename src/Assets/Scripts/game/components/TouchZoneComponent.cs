@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // The lower touch zone: a tap in it (a touch that ends without having been dragged) switches the ball's colour.
@@ -9,13 +10,12 @@ public class TouchZoneComponent : MonoBehaviour {
 	public float m_MaxTapMove = 20f;
 
 	private bool m_CanChangeColor;
-	private bool m_IsTouching;
-	private Vector3 m_TouchStart;
+	private Dictionary<int, Vector3> m_TouchStarts = new Dictionary<int, Vector3>();   // by finger
 
 	void Update () {
 		if (Input.touchCount == 0)
 		{
-			m_IsTouching = false;
+			m_TouchStarts.Clear();
 		}
 		if (m_GameManager.GetGameState () != GameManager.GameStates.Playing && m_GameManager.GetGameState () != GameManager.GameStates.Sticky)
 		{
@@ -28,16 +28,16 @@ public class TouchZoneComponent : MonoBehaviour {
 			Vector3 screenPos = touch.position;
 			if (touch.phase != TouchPhase.Ended)
 			{
-				if (!m_IsTouching)
+				if (touch.phase == TouchPhase.Began || !m_TouchStarts.ContainsKey(touch.fingerId))
 				{
-					m_IsTouching = true;
-					m_TouchStart = screenPos;
+					m_TouchStarts[touch.fingerId] = screenPos;
 				}
 				continue;
 			}
 
-			bool isTap = !m_IsTouching || (screenPos - m_TouchStart).magnitude <= m_MaxTapMove;
-			m_IsTouching = false;
+			Vector3 start;
+			bool isTap = !m_TouchStarts.TryGetValue(touch.fingerId, out start) || (screenPos - start).magnitude <= m_MaxTapMove;
+			m_TouchStarts.Remove(touch.fingerId);
 			if (isTap && IsInZone(screenPos))
 			{
 				m_CanChangeColor = true;
