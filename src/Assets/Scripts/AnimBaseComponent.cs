@@ -16,14 +16,14 @@ public class AnimBaseComponent : MonoBehaviour
 
 	private void Update()
 	{
-		if (m_GameManager.GetGameState() == 7)
+		if (m_GameManager.GetGameState() == GameManager.GameStates.Paused)
 		{
 			if (!m_Tk2dSpriteAnimator.Paused)
 			{
 				m_Tk2dSpriteAnimator.Pause();
 			}
 		}
-		else if (m_GameManager.GetGameState() == 6 && m_Tk2dSpriteAnimator.Paused)
+		else if (m_GameManager.GetGameState() == GameManager.GameStates.Playing && m_Tk2dSpriteAnimator.Paused)
 		{
 			m_Tk2dSpriteAnimator.Resume();
 		}

@@ -157,7 +157,7 @@ public class BallComponent : MonoBehaviour
 
 	private void PlayParticuleTransition()
 	{
-		m_TransitionParticleSystem.SetState(0);
+		m_TransitionParticleSystem.SetState(GameManager.ParticulesStates.Play);
 	}
 
 	public void SwitchToNextMaterial()
@@ -235,7 +235,7 @@ public class BallComponent : MonoBehaviour
 
 	private void BallHitsLoseZone()
 	{
-		m_GameManager.SetGameState(8);
+		m_GameManager.SetGameState(GameManager.GameStates.LostBall);
 	}
 
 	private void BallHitBloc(RaycastHit hit)
@@ -307,7 +307,7 @@ public class BallComponent : MonoBehaviour
 		hitCount = 0;
 		if (m_Sticky)
 		{
-			m_GameManager.SetGameState(17);
+			m_GameManager.SetGameState(GameManager.GameStates.Sticky);
 			return;
 		}
 		Vector3 direction = m_GameManager.m_BallComponent.GetDirection();
@@ -319,7 +319,7 @@ public class BallComponent : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (m_GameManager.GetGameState() != 6)
+		if (m_GameManager.GetGameState() != GameManager.GameStates.Playing)
 		{
 			return;
 		}
@@ -412,9 +412,9 @@ public class BallComponent : MonoBehaviour
 	{
 		if (m_IsUnderPowerUp)
 		{
-			m_EnergyParticleSystem.SetState(1);
-			m_FireParticleSystem.SetState(1);
-			m_IceParticleSystem.SetState(1);
+			m_EnergyParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+			m_FireParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+			m_IceParticleSystem.SetState(GameManager.ParticulesStates.Stop);
 			switch (m_PowerUpType)
 			{
 			case EPowerUpType.Piercing_Ball:
@@ -424,22 +424,22 @@ public class BallComponent : MonoBehaviour
 			case EPowerUpType.Super_Ball:
 				m_BallSprite.enabled = true;
 				m_tk2dSpriteAnimator.Play("SuperBall");
-				m_SuperBallParticleSystem.SetState(0);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Play);
 				break;
 			case EPowerUpType.Mitraillette:
 				m_tk2dSpriteAnimator.Stop();
 				m_BallSprite.enabled = false;
-				m_SuperBallParticleSystem.SetState(0);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Play);
 				break;
 			case EPowerUpType.Convert_Shots:
 				m_tk2dSpriteAnimator.Stop();
 				m_BallSprite.enabled = false;
-				m_SuperBallParticleSystem.SetState(0);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Play);
 				break;
 			case EPowerUpType.Missile:
 				m_tk2dSpriteAnimator.Stop();
 				m_BallSprite.enabled = false;
-				m_SuperBallParticleSystem.SetState(0);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Play);
 				break;
 			}
 		}
@@ -451,24 +451,24 @@ public class BallComponent : MonoBehaviour
 			{
 			case EMaterialType.Energy:
 				m_tk2dSpriteAnimator.Play("Ball_Energy");
-				m_EnergyParticleSystem.SetState(0);
-				m_FireParticleSystem.SetState(1);
-				m_IceParticleSystem.SetState(1);
-				m_SuperBallParticleSystem.SetState(1);
+				m_EnergyParticleSystem.SetState(GameManager.ParticulesStates.Play);
+				m_FireParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+				m_IceParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Stop);
 				break;
 			case EMaterialType.Fire:
 				m_tk2dSpriteAnimator.Play("Ball_Fire");
-				m_EnergyParticleSystem.SetState(1);
-				m_FireParticleSystem.SetState(0);
-				m_IceParticleSystem.SetState(1);
-				m_SuperBallParticleSystem.SetState(1);
+				m_EnergyParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+				m_FireParticleSystem.SetState(GameManager.ParticulesStates.Play);
+				m_IceParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Stop);
 				break;
 			case EMaterialType.Ice:
 				m_tk2dSpriteAnimator.Play("Ball_Ice");
-				m_EnergyParticleSystem.SetState(1);
-				m_FireParticleSystem.SetState(1);
-				m_IceParticleSystem.SetState(0);
-				m_SuperBallParticleSystem.SetState(1);
+				m_EnergyParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+				m_FireParticleSystem.SetState(GameManager.ParticulesStates.Stop);
+				m_IceParticleSystem.SetState(GameManager.ParticulesStates.Play);
+				m_SuperBallParticleSystem.SetState(GameManager.ParticulesStates.Stop);
 				break;
 			}
 		}

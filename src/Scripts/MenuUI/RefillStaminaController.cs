@@ -119,7 +119,7 @@ public class RefillStaminaController : MonoBehaviour
 
 	private void RefreshTime()
 	{
-		if (Stamina.Count < 5)
+		if (Stamina.Count < StaminaManager.MAX)
 		{
 			PlayerControls.ActiveGO(m_TimeObject, true);
 			System.TimeSpan ts = Stamina.TimeToNext;
@@ -205,7 +205,7 @@ public class RefillStaminaController : MonoBehaviour
 	{
 		Stamina.GetOne();
 		m_HasTweened = true;
-		m_State = (Stamina.Count < 5 ? State.Filling : State.Idle);
+		m_State = (Stamina.Count < StaminaManager.MAX ? State.Filling : State.Idle);
 	}
 
 	public void OnExitFromGame()

@@ -27,12 +27,12 @@ public class StaminaHudController : MonoBehaviour
             SetSprite();
         }
 
-        if (m_Count != 5)
+        if (m_Count != StaminaManager.MAX)
         {
             SetTime();
         }
 
-        PlayerControls.ActiveGO(m_RefillButton, m_Count != 5);
+        PlayerControls.ActiveGO(m_RefillButton, m_Count != StaminaManager.MAX);
     }
 
     void SetSprite()
@@ -40,7 +40,7 @@ public class StaminaHudController : MonoBehaviour
         Rect rect = m_Sprite.ClipRect;
         rect.width = m_Steps[m_Count];
         m_Sprite.ClipRect = rect;
-        if (m_Count == 5)
+        if (m_Count == StaminaManager.MAX)
         {
             PlayerControls.ActiveGO(m_RefillButton, false);
             m_Time.font = LangComponent.control.m_FontTitle;

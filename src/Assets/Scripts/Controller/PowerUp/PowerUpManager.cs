@@ -407,7 +407,7 @@ public class PowerUpManager: MonoBehaviour
     /// </summary>
 	void Update()
 	{
-        if (m_GameManager.GetGameState() == 6 || m_GameManager.GetGameState() == 17)
+        if (m_GameManager.GetGameState() == GameManager.GameStates.Playing || m_GameManager.GetGameState() == GameManager.GameStates.Sticky)
         {
 			float deltatime = Time.deltaTime;
 	        foreach (PowerUpBase powerUp in m_PowerUps)

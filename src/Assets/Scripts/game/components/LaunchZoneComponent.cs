@@ -12,7 +12,7 @@ public class LaunchZoneComponent : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (m_GameManager.GetGameState () == 3 || m_GameManager.GetGameState () == 17) 
+		if (m_GameManager.GetGameState () == GameManager.GameStates.WaitUserToLaunchLoop || m_GameManager.GetGameState () == GameManager.GameStates.Sticky) 
 		{
 			Vector3 worldPos = Vector3.zero; 
 			

@@ -10,7 +10,7 @@ public class ParticleFixComponent : MonoBehaviour {
   TrailRenderer m_trail;
   // Use this for initialization
   void Start () {
-    m_State = 1;
+    m_State = GameManager.ParticulesStates.Stop;
 	m_GameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
 	m_trail = GetComponent<TrailRenderer>();
     
@@ -29,19 +29,19 @@ public class ParticleFixComponent : MonoBehaviour {
 
   public void UpdateInternal(){
   	switch(m_State) {
-      	case 0:
+      	case GameManager.ParticulesStates.Play:
         
         if(m_trail!=null)
         	m_trail.enabled = true;
         
         GetComponent<ParticleSystem>().Play();
         break;		
-      case 1:
+      case GameManager.ParticulesStates.Stop:
         if(m_trail!=null)
         	m_trail.enabled = false;
         GetComponent<ParticleSystem>().Stop();
         break;
-      case 2:
+      case GameManager.ParticulesStates.Pause:
         if(m_trail!=null)
         	m_trail.enabled = false;
         
@@ -64,7 +64,7 @@ public class ParticleFixComponent : MonoBehaviour {
   
 	// Update is called once per frame
 	void Update () {
-	  if(m_GameManager.GetGameState() == 7)
+	  if(m_GameManager.GetGameState() == GameManager.GameStates.Paused)
       {
    
         if(GetComponent<ParticleSystem>().isPaused)
@@ -73,7 +73,7 @@ public class ParticleFixComponent : MonoBehaviour {
         UpdateInternal();
       } 
       else
-      if(m_GameManager.GetGameState() == 6)
+      if(m_GameManager.GetGameState() == GameManager.GameStates.Playing)
       {
         if(GetComponent<ParticleSystem>().isPaused)
         {
