@@ -101,8 +101,7 @@ public class BallComponent : MonoBehaviour
 	{
 		if (powerType == EPowerUpType.Piercing_Ball || powerType == EPowerUpType.Super_Ball)
 		{
-			EPowerUpType ePowerUpType = powerType;
-			if (ePowerUpType == EPowerUpType.Piercing_Ball)
+			if (powerType == EPowerUpType.Piercing_Ball)
 			{
 				PlayerControls.ActiveGO(m_Piercing, state);
 			}
@@ -114,42 +113,41 @@ public class BallComponent : MonoBehaviour
 
 	internal float GetSpeed()
 	{
-		float num = baseSpeed;
+		float speed = baseSpeed;
 		if (boostCount < 0)
 		{
-			num -= (float)Mathf.Abs(boostCount) * speedDown;
+			speed -= Mathf.Abs(boostCount) * speedDown;
 		}
 		else if (boostCount > 0)
 		{
-			num += (float)boostCount * speedUp;
+			speed += boostCount * speedUp;
 		}
-		return num;
+		return speed;
 	}
 
 	public void SpawnParticles(Vector3 hitPoint)
 	{
-		EMaterialType eMaterialType = m_MaterialType;
-		switch (eMaterialType)
+		switch (m_MaterialType)
 		{
 		case EMaterialType.Fire:
 		{
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/Hitball_Fire"));
-			gameObject2.transform.position = hitPoint;
-			UnityEngine.Object.Destroy(gameObject2, 3f);
+			GameObject particles = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/Hitball_Fire"));
+			particles.transform.position = hitPoint;
+			UnityEngine.Object.Destroy(particles, 3f);
 			break;
 		}
 		case EMaterialType.Energy:
 		{
-			GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/Hitball_Energy"));
-			gameObject3.transform.position = hitPoint;
-			UnityEngine.Object.Destroy(gameObject3, 3f);
+			GameObject particles = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/Hitball_Energy"));
+			particles.transform.position = hitPoint;
+			UnityEngine.Object.Destroy(particles, 3f);
 			break;
 		}
 		case EMaterialType.Ice:
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/Hitball_Ice"));
-			gameObject.transform.position = hitPoint;
-			UnityEngine.Object.Destroy(gameObject, 3f);
+			GameObject particles = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/Hitball_Ice"));
+			particles.transform.position = hitPoint;
+			UnityEngine.Object.Destroy(particles, 3f);
 			break;
 		}
 		}
@@ -217,8 +215,7 @@ public class BallComponent : MonoBehaviour
 
 	public void SetDirection(Vector3 d)
 	{
-		Vector3 vector = new Vector3(d.x, d.y, 0f);
-		m_Direction = vector.normalized;
+		m_Direction = new Vector3(d.x, d.y, 0f).normalized;
 	}
 
 	public void SetSticky(bool value)
@@ -240,33 +237,33 @@ public class BallComponent : MonoBehaviour
 
 	private void BallHitBloc(RaycastHit hit)
 	{
-		Vector3 normalized = hit.normal.normalized;
-		Vector3 vector = Vector3.Reflect(m_GameManager.m_BallComponent.GetDirection(), normalized);
-		if (vector.y < 0.2f && vector.y >= 0f)
+		Vector3 normal = hit.normal.normalized;
+		Vector3 direction = Vector3.Reflect(m_GameManager.m_BallComponent.GetDirection(), normal);
+		if (direction.y < 0.2f && direction.y >= 0f)
 		{
-			vector.y = 0.2f;
+			direction.y = 0.2f;
 		}
-		if (vector.y > -0.2f && vector.y <= 0f)
+		if (direction.y > -0.2f && direction.y <= 0f)
 		{
-			vector.y = -0.2f;
+			direction.y = -0.2f;
 		}
 		if (m_PowerUpType != EPowerUpType.Piercing_Ball)
 		{
-			m_GameManager.m_BallComponent.SetDirection(vector);
+			m_GameManager.m_BallComponent.SetDirection(direction);
 		}
-		BlocComponent component = hit.collider.gameObject.GetComponent<BlocComponent>();
-		Vector3 position = new Vector3(component.gameObject.transform.position.x, component.gameObject.transform.position.y, component.gameObject.transform.position.z - 1f);
+		BlocComponent bloc = hit.collider.gameObject.GetComponent<BlocComponent>();
+		Vector3 position = new Vector3(bloc.gameObject.transform.position.x, bloc.gameObject.transform.position.y, bloc.gameObject.transform.position.z - 1f);
 		m_GameManager.m_FxManager.SpawnBallHit(position);
-		m_GameManager.CollisionWithBloc(component.transform.position, component.GetMaterialType(), m_GameManager.m_BallComponent.GetMaterialType());
+		m_GameManager.CollisionWithBloc(bloc.transform.position, bloc.GetMaterialType(), m_GameManager.m_BallComponent.GetMaterialType());
 		m_GameManager.m_FxManager.BallBlocCollisionParticulesSpawn(hit.point);
 		if (m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Medals_Rain).m_IsEnable && !m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Super_Ball).m_IsEnable)
 		{
-			if (component.GetMaterialType() == EMaterialType.Normal || component.GetMaterialType() == m_GameManager.m_BallComponent.GetMaterialType() || m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Piercing_Ball).m_IsEnable)
+			if (bloc.GetMaterialType() == EMaterialType.Normal || bloc.GetMaterialType() == m_GameManager.m_BallComponent.GetMaterialType() || m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Piercing_Ball).m_IsEnable)
 			{
 				m_GameManager.m_PowerUpManager.SpawnPowerUp(EPowerUpType.Medal, hit.collider.gameObject.transform.position);
-				if (m_GameManager.m_BlocManager.HasBennCollided(component))
+				if (m_GameManager.m_BlocManager.HasBennCollided(bloc))
 				{
-					m_GameManager.m_FxManager.SpawnHitParticules(component);
+					m_GameManager.m_FxManager.SpawnHitParticules(bloc);
 				}
 				m_SoundManager.OnPlayOneShot(sfx_e.BrickHit);
 			}
@@ -275,24 +272,24 @@ public class BallComponent : MonoBehaviour
 				m_SoundManager.OnPlayOneShot(sfx_e.BrickMiss);
 			}
 		}
-		else if (component.GetMaterialType() == EMaterialType.Normal || component.GetMaterialType() == m_GameManager.m_BallComponent.GetMaterialType() || m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Super_Ball).m_IsEnable || m_PowerUpType == EPowerUpType.Piercing_Ball)
+		else if (bloc.GetMaterialType() == EMaterialType.Normal || bloc.GetMaterialType() == m_GameManager.m_BallComponent.GetMaterialType() || m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Super_Ball).m_IsEnable || m_PowerUpType == EPowerUpType.Piercing_Ball)
 		{
-			EPowerUpType powerUpType = component.powerUpType;
+			EPowerUpType powerUpType = bloc.powerUpType;
 			if (powerUpType != EPowerUpType.None)
 			{
 				if (m_GameManager.m_LifeCount == m_GameManager.m_HudManager.m_LifesUI.Length && powerUpType == EPowerUpType.Extra_Life)
 				{
-					List<PowerUpBase> list = new List<PowerUpBase>();
-					list.Add(new powerUpExtraLife(0));
-					component.powerUpType = m_GameManager.m_PowerUpManager.GetPowerUpDefinitionByDistribution(UnityEngine.Random.value, list);
-					powerUpType = component.powerUpType;
+					List<PowerUpBase> forbidden = new List<PowerUpBase>();
+					forbidden.Add(new powerUpExtraLife(0));
+					bloc.powerUpType = m_GameManager.m_PowerUpManager.GetPowerUpDefinitionByDistribution(UnityEngine.Random.value, forbidden);
+					powerUpType = bloc.powerUpType;
 				}
 				m_GameManager.m_PowerUpManager.SpawnPowerUp(powerUpType, hit.collider.gameObject.transform.position);
 			}
 			m_SoundManager.OnPlayOneShot(sfx_e.BrickHit);
-			if (m_GameManager.m_BlocManager.HasBennCollided(component))
+			if (m_GameManager.m_BlocManager.HasBennCollided(bloc))
 			{
-				m_GameManager.m_FxManager.SpawnHitParticules(component);
+				m_GameManager.m_FxManager.SpawnHitParticules(bloc);
 			}
 		}
 		else
@@ -311,8 +308,8 @@ public class BallComponent : MonoBehaviour
 			return;
 		}
 		Vector3 direction = m_GameManager.m_BallComponent.GetDirection();
-		direction.x = (0f - (hit.collider.gameObject.transform.position.x - hit.point.x)) / (hit.collider.bounds.size.x / 2f);
-		direction.y = 0f - direction.y;
+		direction.x = -(hit.collider.gameObject.transform.position.x - hit.point.x) / (hit.collider.bounds.size.x / 2f);
+		direction.y = -direction.y;
 		direction.z = 0f;
 		m_GameManager.m_BallComponent.SetDirection(direction.normalized);
 	}
@@ -324,74 +321,73 @@ public class BallComponent : MonoBehaviour
 			return;
 		}
 		Vector3 position = m_GameManager.m_BallComponent.gameObject.transform.position;
-		Vector3 vector = m_GameManager.m_BallComponent.GetDirection() * Time.fixedDeltaTime * GetSpeed();
-		float magnitude = vector.magnitude;
+		Vector3 step = m_GameManager.m_BallComponent.GetDirection() * Time.fixedDeltaTime * GetSpeed();
+		float magnitude = step.magnitude;
 		Ray ray = new Ray(position, m_GameManager.m_BallComponent.GetDirection());
-		float num = magnitude;
 		RaycastHit hitInfo;
-		bool flag = true;
+		bool ballInPlay = true;
 		if (m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Piercing_Ball).m_IsEnable)
 		{
-			flag = CheckHitWithPiercing(Physics.SphereCastAll(ray, 0.13f, magnitude));
+			ballInPlay = CheckHitWithPiercing(Physics.SphereCastAll(ray, 0.13f, magnitude));
 		}
 		else if (Physics.SphereCast(ray, 0.13f, out hitInfo, magnitude))
 		{
-			flag = CheckHit(hitInfo);
+			ballInPlay = CheckHit(hitInfo);
 		}
-		if (flag)
+		if (ballInPlay)
 		{
 			CheckLowerZone();
 		}
-		m_GameManager.m_BallComponent.gameObject.transform.Translate(m_GameManager.m_BallComponent.GetDirection() * num);
+		m_GameManager.m_BallComponent.gameObject.transform.Translate(m_GameManager.m_BallComponent.GetDirection() * magnitude);
 		Border();
 	}
 
 	private bool CheckHitWithPiercing(RaycastHit[] hits)
 	{
-		bool result = false;
+		bool lost = false;
 		foreach (RaycastHit hit in hits)
 		{
-			GameObject gameObject = hit.collider.gameObject;
-			if (m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Shield).m_IsEnable && gameObject == m_GameManager.m_shieldZone.gameObject)
+			GameObject hitObject = hit.collider.gameObject;
+			if (m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Shield).m_IsEnable && hitObject == m_GameManager.m_shieldZone.gameObject)
 			{
 				BallHitsShieldZone();
 			}
-			else if (gameObject == m_GameManager.m_LoseZone.gameObject)
+			else if (hitObject == m_GameManager.m_LoseZone.gameObject)
 			{
-				result = true;
+				lost = true;
 				BallHitsLoseZone();
 			}
-			if ((bool)gameObject.GetComponent<BlocComponent>())
+			if (hitObject.GetComponent<BlocComponent>())
 			{
 				BallHitBloc(hit);
 			}
-			else if (gameObject == m_GameManager.m_PaddleComponent.m_PaddleRayComponent.gameObject)
+			else if (hitObject == m_GameManager.m_PaddleComponent.m_PaddleRayComponent.gameObject)
 			{
 				BallHitPaddle(hit);
 			}
 		}
-		return !result;
+		return !lost;
 	}
 
 	private bool CheckHit(RaycastHit hit)
 	{
-		GameObject gameObject = hit.collider.gameObject;
-		if (m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Shield).m_IsEnable && gameObject == m_GameManager.m_shieldZone.gameObject)
+		GameObject hitObject = hit.collider.gameObject;
+		if (m_GameManager.m_PowerUpManager.GetPowerUpByType(EPowerUpType.Shield).m_IsEnable && hitObject == m_GameManager.m_shieldZone.gameObject)
 		{
 			BallHitsShieldZone();
 		}
 		else
 		{
-			if (gameObject == m_GameManager.m_LoseZone.gameObject)
+			if (hitObject == m_GameManager.m_LoseZone.gameObject)
 			{
 				BallHitsLoseZone();
 				return false;
 			}
-			if ((bool)gameObject.GetComponent<BlocComponent>())
+			if (hitObject.GetComponent<BlocComponent>())
 			{
 				BallHitBloc(hit);
 			}
-			else if (gameObject == m_GameManager.m_PaddleComponent.m_PaddleRayComponent.gameObject)
+			else if (hitObject == m_GameManager.m_PaddleComponent.m_PaddleRayComponent.gameObject)
 			{
 				BallHitPaddle(hit);
 			}
@@ -476,8 +472,8 @@ public class BallComponent : MonoBehaviour
 
 	private void Border()
 	{
-		Vector3 vector = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 1f, 1f));
-		Vector2 vector2 = new Vector2(3.1f, vector.y - 0.7f);
+		Vector3 top = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 1f, 1f));
+		Vector2 max = new Vector2(3.1f, top.y - 0.7f);
 		Vector3 position = base.transform.position;
 		if (position.x < -3.1f)
 		{
@@ -485,16 +481,16 @@ public class BallComponent : MonoBehaviour
 			position.x = -3.1f;
 			m_SoundManager.OnPlayOneShot(sfx_e.BallWall);
 		}
-		if (position.x > vector2.x)
+		if (position.x > max.x)
 		{
 			Reflect(Vector3.left);
-			position.x = vector2.x;
+			position.x = max.x;
 			m_SoundManager.OnPlayOneShot(sfx_e.BallWall);
 		}
-		if (position.y > vector2.y)
+		if (position.y > max.y)
 		{
 			Reflect(Vector3.down);
-			position.y = vector2.y;
+			position.y = max.y;
 			m_SoundManager.OnPlayOneShot(sfx_e.BallWall);
 		}
 		position.z = 0f;
@@ -503,8 +499,8 @@ public class BallComponent : MonoBehaviour
 
 	private void Reflect(Vector3 normal)
 	{
-		Vector3 vector = Vector3.Reflect(GetDirection(), normal);
-		vector.z = 0f;
-		SetDirection(vector.normalized);
+		Vector3 direction = Vector3.Reflect(GetDirection(), normal);
+		direction.z = 0f;
+		SetDirection(direction.normalized);
 	}
 }
