@@ -34,12 +34,11 @@ public static class Prefabs
 
 		foreach (var falling in s_Falling)
 		{
-			var entry = falling;
-			Engine.RegisterPrefab("powerup/powerUpFalling/powerUp" + entry.name, () =>
+			Engine.RegisterPrefab("powerup/powerUpFalling/powerUp" + falling.name, () =>
 			{
-				GameObject go = new GameObject("powerUp" + entry.name);
+				GameObject go = new GameObject("powerUp" + falling.name);
 				go.AddComponent<tk2dSprite>();
-				go.AddComponent<PowerUpFallingComponent>().m_PowerUpType = entry.type;
+				go.AddComponent<PowerUpFallingComponent>().m_PowerUpType = falling.type;
 				return go;
 			});
 		}

@@ -530,8 +530,6 @@ public class GameManager : MonoBehaviour
 
     public bool IsWorldFinishedById(int worldId)
     {
-        bool toReturn = true;
-
         for (int i = 0; i < 10; i++)
 		{
 			if (IsLevelLocked(i, worldId))
@@ -540,7 +538,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
-        return toReturn;
+        return true;
     }
 
     public bool IsWorldLocked(int worldId)
@@ -625,9 +623,9 @@ public class GameManager : MonoBehaviour
 		return lvl.GetConfigValue<int>("unlock");
 	}
 
-    internal bool IsMaxLevel(int worldId)
+    internal bool IsMaxLevel(int levelId)
     {
-        return worldId >= 9;
+        return levelId >= 9;
     }
 
     public bool IsNextLevelUnlocked()
@@ -789,7 +787,7 @@ public class GameManager : MonoBehaviour
 				float vecY = (-row.m_Index) * 51f / 100f;
 				Vector3 position = new Vector3(vecX, vecY, 0);
                 temp.transform.parent = m_BlocManager.m_BlocksRoot.transform;
-                temp.transform.localPosition = new Vector3(position.x, position.y, 0);
+                temp.transform.localPosition = position;
 
                 // place power ups
 				if (indices.Contains(i))
@@ -901,7 +899,7 @@ public class GameManager : MonoBehaviour
   
         if (accepted)
         {
-            AdsManager.Instance.ShowAd(new UnityAction(OnFinishedVideo), new UnityAction(OnErrorWhileVideo), ChartboostSDK.CBLocation.GameScreen);
+            AdsManager.Instance.ShowAd(OnFinishedVideo, OnErrorWhileVideo, ChartboostSDK.CBLocation.GameScreen);
         }
         else
         {

@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public float orthographicSize { get; set; } = 4.8f;
 
-        float HalfWidth { get { return orthographicSize * Screen.width / (float)Screen.height; } }
+        float HalfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
 
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {

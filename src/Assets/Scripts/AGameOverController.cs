@@ -14,7 +14,7 @@ public abstract class AGameOverController : MonoBehaviour
 
     private int m_CountStars;
 
-    internal void OnInit(int coins, int pts, int stars)
+    internal void OnInit(int xp, int pts, int stars)
     {
         m_TitleText.text = string.Format(LangComponent.control.GetString("LEVEL_N"), m_GameManager.m_CurrentLevel.m_ID + 1);
         m_TitleText.font = LangComponent.control.m_FontTitle;
@@ -24,7 +24,7 @@ public abstract class AGameOverController : MonoBehaviour
             item.gameObject.SetActive(false);
         }
 
-        SetText(coins, pts);
+        SetText(xp, pts);
 
         m_CountStars = stars;
         if (m_CountStars > 0)
@@ -38,7 +38,7 @@ public abstract class AGameOverController : MonoBehaviour
         }
     }
 
-    protected abstract void SetText(int coins, int pts);
+    protected abstract void SetText(int xp, int pts);
 
     public abstract void OnRestart();
 

@@ -70,47 +70,47 @@ public class BlocComponent : MonoBehaviour
 
 	private void SetSprite()
 	{
-		tk2dSprite component = GetComponent<tk2dSprite>();
+		tk2dSprite sprite = GetComponent<tk2dSprite>();
 		switch (m_MaterialType)
 		{
 		case EMaterialType.Fire:
 			if (m_IsStrong)
 			{
-				component.SetSprite("Brick_Fire_Strong");
+				sprite.SetSprite("Brick_Fire_Strong");
 			}
 			else
 			{
-				component.SetSprite("Brick_Fire");
+				sprite.SetSprite("Brick_Fire");
 			}
 			break;
 		case EMaterialType.Energy:
 			if (m_IsStrong)
 			{
-				component.SetSprite("Brick_Energy_Strong");
+				sprite.SetSprite("Brick_Energy_Strong");
 			}
 			else
 			{
-				component.SetSprite("Brick_Energy");
+				sprite.SetSprite("Brick_Energy");
 			}
 			break;
 		case EMaterialType.Ice:
 			if (m_IsStrong)
 			{
-				component.SetSprite("Brick_Ice_Strong");
+				sprite.SetSprite("Brick_Ice_Strong");
 			}
 			else
 			{
-				component.SetSprite("Brick_Ice");
+				sprite.SetSprite("Brick_Ice");
 			}
 			break;
 		case EMaterialType.Normal:
 			if (m_IsStrong)
 			{
-				component.SetSprite("Brick_Strong_0" + Random.Range(1, 4));
+				sprite.SetSprite("Brick_Strong_0" + Random.Range(1, 4));
 			}
 			else
 			{
-				component.SetSprite("Brick_Normal_0" + Random.Range(1, 4));
+				sprite.SetSprite("Brick_Normal_0" + Random.Range(1, 4));
 			}
 			break;
 		}
@@ -121,17 +121,13 @@ public class BlocComponent : MonoBehaviour
 
 	private void SetFxParticle()
 	{
-		GameObject[] noStrong = m_NoStrong;
-		for (int i = 0; i < noStrong.Length; i++)
+		foreach (GameObject go in m_NoStrong)
 		{
-			GameObject go = noStrong[i];
 			PlayerControls.ActiveGO(go, !m_IsStrong);
 		}
-		GameObject[] strong = m_Strong;
-		for (int j = 0; j < strong.Length; j++)
+		foreach (GameObject go in m_Strong)
 		{
-			GameObject go2 = strong[j];
-			PlayerControls.ActiveGO(go2, m_IsStrong);
+			PlayerControls.ActiveGO(go, m_IsStrong);
 		}
 	}
 }

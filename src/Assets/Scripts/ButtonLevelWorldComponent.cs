@@ -50,12 +50,12 @@ public class ButtonLevelWorldComponent : MonoBehaviour
 
 	private void SetStars()
 	{
-		Transform transform = base.transform.FindChild("Stars");
+		Transform stars = base.transform.FindChild("Stars");
 		int levelStars = PlayerControls.control.GetLevelStars(m_LevelIndex, m_LevelFrameComponent.m_WorldId);
 		for (int i = 1; i < 4; i++)
 		{
-			string text = ((levelStars < i) ? EmptyStarSpriteName : FullStarSpriteName);
-			transform.FindChild("0" + i).GetComponent<tk2dSprite>().SetSprite(text);
+			string spriteName = ((levelStars < i) ? EmptyStarSpriteName : FullStarSpriteName);
+			stars.FindChild("0" + i).GetComponent<tk2dSprite>().SetSprite(spriteName);
 		}
 	}
 }

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GameLostController : AGameOverController
 {
-    protected override void SetText(int coins, int pts)
+    protected override void SetText(int xp, int pts)
     {
-        this.m_XpText.text = "x"+coins;
+        this.m_XpText.text = "x"+xp;
         this.m_PointsText.text = "" + pts + " " + LangComponent.control.GetString("PTS");
 
         this.m_ButtonNext.gameObject.SetActive(false);

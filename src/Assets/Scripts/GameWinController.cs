@@ -10,9 +10,9 @@ public class GameWinController : AGameOverController
         m_GameManager.OnRestart();
     }
 
-    protected override void SetText(int coins, int pts)
+    protected override void SetText(int xp, int pts)
     {
-        this.m_XpText.text = "x"+ coins;
+        this.m_XpText.text = "x"+ xp;
         this.m_XpText.font = LangComponent.control.m_FontTitle;
 
         this.m_PointsText.text = "" + pts + " " + LangComponent.control.GetString("PTS");

@@ -51,7 +51,7 @@ public class StarsHudController : MonoBehaviour
 	private float GetClipValue(int pts)
 	{
 		if (StarsCount == 3) return 1;
-		return Mathf.Lerp (m_StarsSteps[StarsCount].from, m_StarsSteps[StarsCount].to, Mathf.InverseLerp (StarsCount < 1 ? 0 : m_StarPoints[StarsCount - 1], (float)m_StarPoints[StarsCount], (float)pts));
+		return Mathf.Lerp (m_StarsSteps[StarsCount].from, m_StarsSteps[StarsCount].to, Mathf.InverseLerp (StarsCount < 1 ? 0 : m_StarPoints[StarsCount - 1], m_StarPoints[StarsCount], pts));
 	}
 
 	private void SetStarsCount(int pts)

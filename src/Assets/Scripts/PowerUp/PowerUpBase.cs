@@ -21,12 +21,12 @@ public class PowerUpBase
     {
         m_IsEnable = false;
 
-        GameObject GameManager = GameObject.Find("GameManager");
+        GameObject gameManagerObject = GameObject.Find("GameManager");
 
-        m_GameManager = GameManager.GetComponent<GameManager>();
-        m_BlockManager = GameManager.GetComponent<BlocManager>();
-        m_SoundManager = GameManager.GetComponent<SoundManager>();
-        m_GameHudController = GameManager.GetComponent<GameHudController>();
+        m_GameManager = gameManagerObject.GetComponent<GameManager>();
+        m_BlockManager = gameManagerObject.GetComponent<BlocManager>();
+        m_SoundManager = gameManagerObject.GetComponent<SoundManager>();
+        m_GameHudController = gameManagerObject.GetComponent<GameHudController>();
     }
 
     public virtual void OnStart()

@@ -10,11 +10,11 @@ class powerUpEasyMode : PowerUpBase
         m_PowerUpDuration = duration;
     }
 
-    List<BlocComponent> m_ListBallIce = new List<BlocComponent>();
+    List<BlocComponent> m_IceBlocs = new List<BlocComponent>();
 
-    List<BlocComponent> m_ListBallFire = new List<BlocComponent>();
+    List<BlocComponent> m_FireBlocs = new List<BlocComponent>();
 
-    List<BlocComponent> m_ListBallEnergy = new List<BlocComponent>();
+    List<BlocComponent> m_EnergyBlocs = new List<BlocComponent>();
 
     public override void OnStart()
     {
@@ -24,23 +24,23 @@ class powerUpEasyMode : PowerUpBase
         m_SoundManager.OnPlayOneShot(sfx_e.PoweUpPickup);
         m_SoundManager.OnPlayOneShot(sfx_e.PoweUpEasySpell);
 
-        m_ListBallIce = m_ListBallIce.Concat (m_BlockManager.GetBLocListByType(EMaterialType.Ice)).ToList ();
-        m_ListBallFire = m_ListBallFire.Concat (m_BlockManager.GetBLocListByType(EMaterialType.Fire)).ToList ();
-        m_ListBallEnergy = m_ListBallEnergy.Concat (m_BlockManager.GetBLocListByType(EMaterialType.Energy)).ToList ();
+        m_IceBlocs = m_IceBlocs.Concat (m_BlockManager.GetBLocListByType(EMaterialType.Ice)).ToList ();
+        m_FireBlocs = m_FireBlocs.Concat (m_BlockManager.GetBLocListByType(EMaterialType.Fire)).ToList ();
+        m_EnergyBlocs = m_EnergyBlocs.Concat (m_BlockManager.GetBLocListByType(EMaterialType.Energy)).ToList ();
 
-        foreach (BlocComponent _b in m_ListBallIce)
+        foreach (BlocComponent bloc in m_IceBlocs)
         {
-            _b.SetMaterialType(EMaterialType.Normal);
+            bloc.SetMaterialType(EMaterialType.Normal);
         }
 
-        foreach (BlocComponent _b in m_ListBallFire)
+        foreach (BlocComponent bloc in m_FireBlocs)
         {
-            _b.SetMaterialType(EMaterialType.Normal);
+            bloc.SetMaterialType(EMaterialType.Normal);
         }
 
-        foreach (BlocComponent _b in m_ListBallEnergy)
+        foreach (BlocComponent bloc in m_EnergyBlocs)
         {
-            _b.SetMaterialType(EMaterialType.Normal);
+            bloc.SetMaterialType(EMaterialType.Normal);
         }
     }
 
@@ -48,23 +48,23 @@ class powerUpEasyMode : PowerUpBase
     {
         base.OnStop();
 
-        foreach (BlocComponent _b in m_ListBallIce)
+        foreach (BlocComponent bloc in m_IceBlocs)
         {
-            _b.SetMaterialType (EMaterialType.Ice);
+            bloc.SetMaterialType (EMaterialType.Ice);
         }
-        m_ListBallIce.Clear ();
+        m_IceBlocs.Clear ();
 
-        foreach (BlocComponent _b in m_ListBallFire)
+        foreach (BlocComponent bloc in m_FireBlocs)
         {
-            _b.SetMaterialType (EMaterialType.Fire);
+            bloc.SetMaterialType (EMaterialType.Fire);
         }
-        m_ListBallFire.Clear ();
+        m_FireBlocs.Clear ();
 
-        foreach (BlocComponent _b in m_ListBallEnergy)
+        foreach (BlocComponent bloc in m_EnergyBlocs)
         {
-            _b.SetMaterialType (EMaterialType.Energy);
+            bloc.SetMaterialType (EMaterialType.Energy);
         }
-        m_ListBallEnergy.Clear ();
+        m_EnergyBlocs.Clear ();
     }
 
     public override void OnUpdate(float deltaTime)

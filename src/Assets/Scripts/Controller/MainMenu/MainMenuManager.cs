@@ -201,7 +201,6 @@ public class MainMenuManager : MonoBehaviour
 
     void Update()
     {
-        StaminaManager stamina = PlayerControls.control.GetStamina();
         switch (m_MenuState)
         {
             case MenuStates.None:

@@ -14,15 +14,15 @@ public class LaunchZoneComponent : MonoBehaviour {
 	void Update () {
 		if (m_GameManager.GetGameState () == GameManager.GameStates.WaitUserToLaunchLoop || m_GameManager.GetGameState () == GameManager.GameStates.Sticky) 
 		{
-			Vector3 worldPos = Vector3.zero; 
+			Vector3 screenPos = Vector3.zero; 
 			
 			for( int i = 0; i < Input.touchCount; i++ )
 			{
 				if(Input.GetTouch(i).phase == TouchPhase.Ended )
 				{
-					worldPos = Input.GetTouch(i).position;
-					Vector3 mWorldPoint = Camera.main.ScreenToWorldPoint(worldPos);
-					Collider2D[] overlaps  = Physics2D.OverlapPointAll(mWorldPoint);
+					screenPos = Input.GetTouch(i).position;
+					Vector3 worldPoint = Camera.main.ScreenToWorldPoint(screenPos);
+					Collider2D[] overlaps  = Physics2D.OverlapPointAll(worldPoint);
 								foreach(Collider2D coll in overlaps)
 								{
 									//CHECK TOUCH COLOR COLLIDER
@@ -34,9 +34,9 @@ public class LaunchZoneComponent : MonoBehaviour {
 
 									if(this.GetComponent<Collider2D>() == coll && m_GameManager.m_BlocManager.IsBlocCollidBall()==false)
 									{
-										if(mWorldPoint.y <m_TopMaxGameobject.transform.position.y)
+										if(worldPoint.y <m_TopMaxGameobject.transform.position.y)
 										{									
-											Vector3 vec = mWorldPoint-m_GameManager.m_BallComponent.gameObject.transform.position;
+											Vector3 vec = worldPoint-m_GameManager.m_BallComponent.gameObject.transform.position;
 											vec.z = 0;
 											m_GameManager.LaunchBall(vec);										
 

@@ -69,7 +69,7 @@ public class LevelFrameComponent : MonoBehaviour {
   public void OnLoadLevel(tk2dUIItem obj){
     int _menuState = m_MainMenuManager.GetState();	
     
-    if( _menuState !=  (int)MainMenuManager.MenuStates.Menu)
+    if( _menuState !=  MainMenuManager.MenuStates.Menu)
 	  return;
 
 	  

@@ -71,8 +71,8 @@ public class PaddleComponent : MonoBehaviour {
  
   private Vector3 CheckPos(Vector3 worldPos){
     Vector3 ret;
-    Vector3 screenPos = Camera.main.WorldToViewportPoint(worldPos);
-    ret = Camera.main.ViewportToWorldPoint(screenPos);
+    Vector3 viewportPos = Camera.main.WorldToViewportPoint(worldPos);
+    ret = Camera.main.ViewportToWorldPoint(viewportPos);
     
     if(ret.x<-2.7f){
       ret.Set(-2.7f, ret.y, ret.z);

@@ -14,15 +14,15 @@ public class PaddleRayComponent : MonoBehaviour {
      }
 	
 	public void PaddleRaySwitchType() {
-		var energyType = this.GetMaterialType();
-		if (energyType == EMaterialType.Energy) {
+		var materialType = this.GetMaterialType();
+		if (materialType == EMaterialType.Energy) {
 			this.SetMaterialType(EMaterialType.Fire);
 		}
-        else if (energyType == EMaterialType.Fire)
+        else if (materialType == EMaterialType.Fire)
         {
 			this.SetMaterialType(EMaterialType.Ice);
 		}
-        else if (energyType == EMaterialType.Ice)
+        else if (materialType == EMaterialType.Ice)
         {
 			this.SetMaterialType(EMaterialType.Energy);
 		}
@@ -78,8 +78,8 @@ public class PaddleRayComponent : MonoBehaviour {
 	  
   }
   
-	public void SetMaterialType(EMaterialType t) {
-		this.m_MaterialType = t;
+	public void SetMaterialType(EMaterialType materialType) {
+		this.m_MaterialType = materialType;
 		SetSprite();
 	}
 

@@ -17,8 +17,8 @@ public class userPlayTouchZoneComponent : MonoBehaviour {
 			{
 				continue;
 			}
-			Vector3 mWorldPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
-			foreach (Collider2D coll in Physics2D.OverlapPointAll(mWorldPoint))
+			Vector3 worldPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
+			foreach (Collider2D coll in Physics2D.OverlapPointAll(worldPoint))
 			{
 				if (this.GetComponent<Collider2D>() == coll)
 				{
